@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.Xna.Framework;
 using EvnoVo.Common;
 using EvnoVo.Collision;
@@ -64,6 +65,31 @@ namespace EvnoVo.Common
             resultEntity.Activate(location, type, level, Facing.right);
 
             return resultEntity;
+        }
+
+        /// <summary>
+        /// Updates every active entity, then every active event.
+        /// </summary>
+        public void Update(GameTime gameTime)
+        {
+            foreach (Resettable item in this.entityPool.List.Concat(this.eventPool.List))
+            {
+                if (item.isActive())
+                {
+                    ((Entity)item).Update(gameTime);
+                }
+            }
+        }
+
+        public void Draw(SpriteBatch spriteBatch)
+        {
+            foreach (Resettable item in this.entityPool.List.Concat(this.eventPool.List))
+            {
+                if (item.isActive())
+                {
+                    ((Entity)item).Draw(spriteBatch);
+                }
+            }
         }
 
         public Event getAvailableEvent(Vector2 location, string type, Level level)

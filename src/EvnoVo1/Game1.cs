@@ -5,17 +5,13 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 
 using EvnoVo;
 using EvnoVo.Common;
-using EvnoVo.Factories;
-using EvnoVo.EntityComponents;
 using EvnoVo.GraphicsProcessing;
-using EvnoVo.Event;
 using EvnoVo.ScreenManagerGroup;
 
 namespace EvnoVo1
@@ -39,12 +35,14 @@ namespace EvnoVo1
 
             Console.WriteLine("LoadConfigData starting...\n");
             // This must follow the RootDirectory assignment because the config path is built from
-            // it, giving "/Application/Content/Config".
+            // it, giving "<application folder>/Content/Config".
             LoadConfigData(Content);
             Console.WriteLine("LoadConfigData done...\n");
 
             graphics = new GraphicsDeviceManager(this);
             graphics.PreferMultiSampling = false;
+            graphics.PreferredBackBufferWidth = 960;
+            graphics.PreferredBackBufferHeight = 544;
 
             screenManager = new ScreenManager(this);
             Components.Add(screenManager);
@@ -55,12 +53,12 @@ namespace EvnoVo1
 
         private void LoadConfigData(Microsoft.Xna.Framework.Content.ContentManager content)
         {
-            DirectoryInfo dir = new DirectoryInfo("/Application/" + content.RootDirectory + "/Config");
+            DirectoryInfo dir = new DirectoryInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, content.RootDirectory, "Config"));
 
             if (!dir.Exists)
             {
                 // A missing config directory aborts game construction.
-                throw new DirectoryNotFoundException("/Application/" + content.RootDirectory + "/Config");
+                throw new DirectoryNotFoundException(dir.FullName);
             }
 
             // Only a file named exactly Config.xml is read. If it is absent, nothing is loaded and
@@ -71,7 +69,7 @@ namespace EvnoVo1
                 if (info.Name == "Config.xml")
                 {
                     XmlDocument doc = new XmlDocument();
-                    doc.Load("Application/" + content.RootDirectory + "\\Config\\" + info.Name);
+                    doc.Load(info.FullName);
 
                     // An absent or empty element makes SelectSingleNode or its text() return null,
                     // so .Value throws. Entries are split on commas and are not trimmed.

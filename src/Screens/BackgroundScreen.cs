@@ -1,0 +1,41 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using EvnoVo.GraphicsProcessing;
+using EvnoVo.ScreenManagerGroup;
+
+namespace EvnoVo.Screens
+{
+    /// <summary>
+    /// The picture behind the menus. Screens above it never cover it.
+    /// </summary>
+    class BackgroundScreen : GameScreen
+    {
+        AnimatedSprite background;
+
+        public BackgroundScreen()
+        {
+            TransitionOnTime = TimeSpan.FromSeconds(0.5);
+            TransitionOffTime = TimeSpan.FromSeconds(0.5);
+        }
+
+        public override void LoadContent()
+        {
+            background = new AnimatedSprite(Vector2.Zero, ScreenManager.SpriteSheet, Animation.getAnimation("Background"));
+        }
+
+        public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
+        {
+            base.Update(gameTime, otherScreenHasFocus, false);
+        }
+
+        public override void Draw(GameTime gameTime)
+        {
+            SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
+
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, SamplerState.PointClamp, null, null, null, GameAreaTransform());
+            background.Draw(spriteBatch);
+            spriteBatch.End();
+        }
+    }
+}
