@@ -13,7 +13,7 @@ namespace EvnoVo.ScreenManagerGroup
         public GamePadState CurrentGamePadState;
         public GamePadState LastGamePadState;
 
-        public void Update()
+        public virtual void Update()
         {
             LastKeyboardState = CurrentKeyboardState;
             LastGamePadState = CurrentGamePadState;

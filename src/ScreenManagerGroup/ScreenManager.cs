@@ -19,12 +19,12 @@ namespace EvnoVo.ScreenManagerGroup
 
         List<GameScreen> screens = new List<GameScreen>();
         List<GameScreen> screensToUpdate = new List<GameScreen>();
-        InputState input = new InputState();
         bool isInitialized;
 
         public SpriteBatch SpriteBatch { get; private set; }
         public Texture2D SpriteSheet { get; private set; }
         public SpriteFont Font { get; private set; }
+        public InputState Input { get; set; } = new InputState();
 
         public ScreenManager(Game game)
             : base(game)
@@ -55,7 +55,7 @@ namespace EvnoVo.ScreenManagerGroup
 
         public override void Update(GameTime gameTime)
         {
-            input.Update();
+            Input.Update();
 
             screensToUpdate.Clear();
             screensToUpdate.AddRange(screens);
@@ -74,7 +74,7 @@ namespace EvnoVo.ScreenManagerGroup
                 {
                     if (!otherScreenHasFocus)
                     {
-                        screen.HandleInput(input);
+                        screen.HandleInput(Input);
                         otherScreenHasFocus = true;
                     }
 
