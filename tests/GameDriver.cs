@@ -62,7 +62,7 @@ namespace EvnoVo.Tests
             foreach (Keys key in keys)
             {
                 input.Next = key;
-                Frames(50);
+                Frames(100);
             }
         }
 
@@ -86,7 +86,18 @@ namespace EvnoVo.Tests
 
         public void Dispose()
         {
-            Game.Dispose();
+            Keep(Game);
         }
+
+        /// <summary>
+        /// Disposing a game, or letting it be finalized, shuts MonoGame's audio and window down
+        /// for the whole process, so each game stays open until the run ends.
+        /// </summary>
+        public static void Keep(Microsoft.Xna.Framework.Game game)
+        {
+            Games.Add(game);
+        }
+
+        static readonly System.Collections.Generic.List<Microsoft.Xna.Framework.Game> Games = new System.Collections.Generic.List<Microsoft.Xna.Framework.Game>();
     }
 }

@@ -44,8 +44,7 @@ namespace EvnoVo.Tests
             finally
             {
                 Directory.Move(config + ".moved", config);
-                // The half-made game still holds its window.
-                ((IDisposable)typeof(Microsoft.Xna.Framework.Game).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Dispose();
+                GameDriver.Keep((Microsoft.Xna.Framework.Game)typeof(Microsoft.Xna.Framework.Game).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
             }
         }
     }
