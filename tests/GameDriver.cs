@@ -79,6 +79,27 @@ namespace EvnoVo.Tests
             return this;
         }
 
+        /// <summary>
+        /// From the main menu through PLAY GAME to the game screen.
+        /// </summary>
+        public GameDriver ToGame()
+        {
+            Press(Keys.Enter);
+            Frames(4000);
+            return this;
+        }
+
+        /// <summary>
+        /// The config, loaded by a game when no test has loaded it yet.
+        /// </summary>
+        public static void LoadConfig()
+        {
+            if (Global.frameDictionary.Count == 0)
+            {
+                new GameDriver().Dispose();
+            }
+        }
+
         public static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);

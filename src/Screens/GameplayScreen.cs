@@ -16,7 +16,7 @@ namespace EvnoVo.Screens
     /// </summary>
     class GameplayScreen : GameScreen
     {
-        static readonly RasterizerState clipToGameArea = new RasterizerState { CullMode = CullMode.None, ScissorTestEnable = true };
+        readonly RasterizerState clipToGameArea = new RasterizerState { CullMode = CullMode.None, ScissorTestEnable = true };
 
         PoolManager poolManager;
         Player player;
