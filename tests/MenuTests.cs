@@ -1,4 +1,5 @@
 using EvnoVo.Common;
+using EvnoVo.ScreenManagerGroup;
 using EvnoVo.Screens;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -24,6 +25,10 @@ namespace EvnoVo.Tests
             {
                 game.Press(Keys.Down, Keys.Enter);
                 Assert.Equal(new[] { typeof(BackgroundScreen), typeof(MainMenuScreen), typeof(CreditsScreen) }, game.Stack);
+                Assert.Equal(ScreenState.TransitionOn, game.Top.ScreenState);
+                game.Frames(500);
+                Assert.Equal(ScreenState.Active, game.Top.ScreenState);
+                Assert.Equal(ScreenState.Hidden, game.Screens.GetScreens()[1].ScreenState);
 
                 // The menu below does not take the keys meant for the credits.
                 game.Press(Keys.Escape);
