@@ -42,6 +42,11 @@ namespace EvnoVo.Tests
                 Assert.Equal(tiles.Where(tile => tile.Type == "94").Select(tile => tile.Position), events.Select(e => e.Position));
                 Assert.All(events, e => Assert.Equal(1, e.InsideTunnel));
 
+                // Pooled events are updated with the game.
+                Event jumping = player.Level.spawnJumpingEvent(new Vector2(240, 240), "85");
+                game.Frames(200);
+                Assert.True(jumping.Position.Y < 240);
+
                 // The camera follows the player to the level's right edge and stops there.
                 player.Position = new Vector2(900, 288);
                 game.Frames(3000);

@@ -67,28 +67,24 @@ namespace EvnoVo.Common
             return resultEntity;
         }
 
-        /// <summary>
-        /// Updates every active entity, then every active event.
-        /// </summary>
+        System.Collections.Generic.IEnumerable<Entity> activeEntitiesAndEvents()
+        {
+            return this.entityPool.List.Concat(this.eventPool.List).Where(item => item.isActive()).Cast<Entity>();
+        }
+
         public void Update(GameTime gameTime)
         {
-            foreach (Resettable item in this.entityPool.List.Concat(this.eventPool.List))
+            foreach (Entity entity in activeEntitiesAndEvents())
             {
-                if (item.isActive())
-                {
-                    ((Entity)item).Update(gameTime);
-                }
+                entity.Update(gameTime);
             }
         }
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            foreach (Resettable item in this.entityPool.List.Concat(this.eventPool.List))
+            foreach (Entity entity in activeEntitiesAndEvents())
             {
-                if (item.isActive())
-                {
-                    ((Entity)item).Draw(spriteBatch);
-                }
+                entity.Draw(spriteBatch);
             }
         }
 
