@@ -60,7 +60,8 @@ namespace EvnoVo.ScreenManagerGroup
             screensToUpdate.Clear();
             screensToUpdate.AddRange(screens);
 
-            bool otherScreenHasFocus = false;
+            // No screen is a popup, so the top screen that is coming on or active both takes the
+            // input and covers every screen below it.
             bool coveredByOtherScreen = false;
 
             while (screensToUpdate.Count > 0)
@@ -68,16 +69,11 @@ namespace EvnoVo.ScreenManagerGroup
                 GameScreen screen = screensToUpdate[screensToUpdate.Count - 1];
                 screensToUpdate.RemoveAt(screensToUpdate.Count - 1);
 
-                screen.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
+                screen.Update(gameTime, coveredByOtherScreen, coveredByOtherScreen);
 
-                if (screen.ScreenState == ScreenState.TransitionOn || screen.ScreenState == ScreenState.Active)
+                if (!coveredByOtherScreen && (screen.ScreenState == ScreenState.TransitionOn || screen.ScreenState == ScreenState.Active))
                 {
-                    if (!otherScreenHasFocus)
-                    {
-                        screen.HandleInput(Input);
-                        otherScreenHasFocus = true;
-                    }
-
+                    screen.HandleInput(Input);
                     coveredByOtherScreen = true;
                 }
             }

@@ -20,7 +20,6 @@ namespace EvnoVo.Screens
 
         PoolManager poolManager;
         Player player;
-        Level level;
         Camera camera;
 
         public GameplayScreen()
@@ -44,7 +43,7 @@ namespace EvnoVo.Screens
 
             poolManager = new PoolManager(ScreenManager.SpriteSheet);
             player = new Player(ScreenManager.SpriteSheet);
-            level = new Level(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ScreenManager.Game.Content.RootDirectory, "Levels", "Level1.txt"), poolManager, player);
+            Level level = new Level(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ScreenManager.Game.Content.RootDirectory, "Levels", "Level1.txt"), poolManager, player);
 
             camera = new Camera(Global.CameraScale);
             camera.updateMaximums(new Vector2(level.Width, level.Height));
