@@ -71,6 +71,9 @@ namespace EvnoVo.Tests
 
             pool.SoftReset();
             Assert.Same(first, pool.getAvailableObject());
+            // A slot before the search's start is found when the slots after it are taken.
+            second.Active = true;
+            Assert.Same(first, pool.getAvailableObject());
         }
 
         [Fact]
@@ -170,6 +173,10 @@ namespace EvnoVo.Tests
             Level wide = LevelOf("P" + string.Join("", Enumerable.Repeat(",.", 99)) + "\n" + string.Join("\n", Enumerable.Repeat(".", 29)), new PoolManager(null), player);
             camera.updateMaximums(new Vector2(wide.Width, wide.Height));
             player.Position = new Vector2(5000, 5000);
+            // A new stage puts the camera at the edge at once, where Update keeps it.
+            camera.SetForNewStage(player);
+            Assert.Equal(new Vector2(2400 - 640, 720 - 360), camera.offSet);
+            Assert.Equal(new Rectangle(2400 - 640, 720 - 360, 640, 360), Camera.viewPort);
             for (int i = 0; i < 100; i++)
             {
                 camera.Update(player);

@@ -134,15 +134,15 @@ namespace EvnoVo.Common
         public void SetForNewStage(Player player)
         {
             #region Horizontal
-            // Places the camera immediately for a new stage, with no easing.
-            offSet.X = Global.ScreenWidth * Camera.HORIZONTAL_SCREEN_MOVE_PERCENT - player.Position.X - EvnoVo.Common.Global.TileSizeX;
-            offSet.X = MathHelper.Min(offSet.X, minimums.X);
-            offSet.X = MathHelper.Max(offSet.X, Global.ScreenWidth - maximums.X);
+            // Places the camera immediately for a new stage, with no easing, on Update's target.
+            offSet.X = -1 * (Global.ScreenWidth * Camera.HORIZONTAL_SCREEN_MOVE_PERCENT - player.Position.X - EvnoVo.Common.Global.TileSizeX);
+            offSet.X = MathHelper.Max(offSet.X, minimums.X);
+            offSet.X = MathHelper.Min(offSet.X, maximums.X - Global.ScreenWidth);
             #endregion
             #region Vert.
-            offSet.Y = Global.ScreenHeight * Camera.VERTICAL_SCREEN_MOVE_PERCENT - player.Position.Y - EvnoVo.Common.Global.TileSizeY;
-            offSet.Y = MathHelper.Min(offSet.Y, minimums.Y);
-            offSet.Y = MathHelper.Max(offSet.Y, Global.ScreenHeight - maximums.Y);
+            offSet.Y = -1 * (Global.ScreenHeight * Camera.VERTICAL_SCREEN_MOVE_PERCENT - player.Position.Y - EvnoVo.Common.Global.TileSizeY);
+            offSet.Y = MathHelper.Max(offSet.Y, minimums.Y);
+            offSet.Y = MathHelper.Min(offSet.Y, maximums.Y - Global.ScreenHeight);
             #endregion
 
             int viewPortX = (int)MathHelper.Clamp(offSet.X, 0, maximums.X);

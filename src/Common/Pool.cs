@@ -35,13 +35,14 @@ namespace EvnoVo.Common
         public void Add(Resettable obj) { list.Add(obj); }
                 
         /// <summary>
-        /// Scans forward from index for the first inactive object, soft-resets it and returns it.
-        /// Returns null when nothing from index onward is free.
+        /// Scans forward from index, wrapping to the start, for the first inactive object,
+        /// soft-resets it and returns it. Returns null when nothing is free.
         /// </summary>
         public Resettable getAvailableObject()
         {
-            for (int i = this.index; i < list.Count; i++)
+            for (int n = 0; n < list.Count; n++)
             {
+                int i = (this.index + n) % list.Count;
                 if (!list[i].isActive())
                 {
                     // The index advances by one and wraps with modulo Count.
