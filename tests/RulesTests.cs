@@ -165,7 +165,7 @@ namespace EvnoVo.Tests
             {
                 camera.Update(player);
             }
-            // A 240x120 level in a 640x360 area is centred, give or take the whole-pixel easing.
+            // A 240x120 level in a 640x360 area is centred.
             Assert.InRange(camera.offSet.X, -200, -190);
             Assert.InRange(camera.offSet.Y, -120, -110);
             Assert.Equal(new Rectangle(0, 0, 640, 360), Camera.viewPort);

@@ -422,8 +422,8 @@ namespace EvnoVo.Collision
             else if (spriteEffects == SpriteEffects.FlipHorizontally)
             {
                 return new Rectangle(
-                    (int)position.X + sourceRectangle.Width - (int)hitboxOffset.X - hitbox.Width,
-                    (int)position.Y + (int)hitboxOffset.Y,
+                    (int)Math.Round(position.X) + sourceRectangle.Width - (int)hitboxOffset.X - hitbox.Width,
+                    (int)Math.Round(position.Y) + (int)hitboxOffset.Y,
                     hitbox.Width,
                     hitbox.Height);
             }

@@ -98,9 +98,11 @@ namespace EvnoVo.Common
             }
             #endregion
 
-            // Each frame eases 20% toward the target, then truncates to whole pixels.
-            offSet = Vector2.SmoothStep(oldOffset, new Vector2(horzScreenMovePixel, vertScreenMovePixel), CAMERA_INTERPOLATE_PERCENT);
-            offSet = new Vector2((int)offSet.X, (int)offSet.Y);
+            // Each frame eases 20% toward the target; the distance left is cut to whole pixels, so
+            // the camera reaches the target.
+            Vector2 target = new Vector2(horzScreenMovePixel, vertScreenMovePixel);
+            offSet = Vector2.SmoothStep(oldOffset, target, CAMERA_INTERPOLATE_PERCENT);
+            offSet = target - new Vector2((int)(target.X - offSet.X), (int)(target.Y - offSet.Y));
 
             // The viewport is clamped to be non-negative even when a centred offset is negative.
             int viewPortX = (int)MathHelper.Clamp(offSet.X, 0, maximums.X);

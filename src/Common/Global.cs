@@ -70,7 +70,7 @@ namespace EvnoVo.Common
             {
                 // The width test uses the line plus the next word. A word wider than the box still
                 // gets a line of its own, and every line keeps a trailing space.
-                if (gameFont.MeasureString(line + word).Length()
+                if (line.Length > 0 && gameFont.MeasureString(line + word).X
                     > dialogueBox.Width - dialogueOffset.X * 2)
                 {
                     returnString = returnString + line + '\n';
