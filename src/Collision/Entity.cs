@@ -6,6 +6,7 @@ using EvnoVo.Common;
 using EvnoVo.GraphicsProcessing;
 using EvnoVo.Gameplay;
 using EvnoVo.LevelProcessing;
+using EvnoVo.ScreenManagerGroup;
 
 namespace EvnoVo.Collision
 {
@@ -208,8 +209,8 @@ namespace EvnoVo.Collision
             hitbox = new Rectangle(
                 0, 
                 0, 
-                EvnoVo.Common.Global.TileSizeX, 
-                EvnoVo.Common.Global.TileSizeY);
+                Global.TileSizeX, 
+                Global.TileSizeY);
             hitboxOffset = Vector2.Zero;
 
             this.type = type;
@@ -226,7 +227,7 @@ namespace EvnoVo.Collision
             }
             this.level = level;
             this.facing = facing;
-            this.layer = Common.Global.tileLayer;
+            this.layer = Global.tileLayer;
             this.forceJump = false;
 
             this.path = null;
@@ -234,16 +235,16 @@ namespace EvnoVo.Collision
             lerpingPosition = Vector2.Zero;
             this.destroyInBounce = false;
 
-            if (EvnoVo.Common.Global.PassableTiles.Contains(type))
+            if (Global.PassableTiles.Contains(type))
             {
                 collisionType = CollisionType.Passable;
-                layer = Common.Global.passableTileLayer;
+                layer = Global.passableTileLayer;
             }
 
             switch (type)
             {
                 case Entity.HOLLOW_BRICK:
-                    layer = Common.Global.hollowTileLayer;
+                    layer = Global.hollowTileLayer;
                     // A hollow brick also places a blank event on the same spot, marked as inside
                     // a tunnel.
                     Event hollowEvent = level.spawnEvent(position, Entity.BLANK);
@@ -520,7 +521,7 @@ namespace EvnoVo.Collision
         /// </summary>
         protected void spawnBricks(Vector2 upperLeftSpawnPosition)
         {
-            EvnoVo.ScreenManagerGroup.ScreenManager.audioManager.PlaySound("brickbreak");
+            ScreenManager.audioManager.PlaySound("brickbreak");
             Vector2 upperRightSpawnPosition = new Vector2(
                 upperLeftSpawnPosition.X + 12,
                 upperLeftSpawnPosition.Y);

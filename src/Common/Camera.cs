@@ -63,7 +63,7 @@ namespace EvnoVo.Common
 
             // The target keeps the player at half the screen width horizontally (30% of the height
             // vertically), plus one tile.
-            float horzScreenMovePixel = -1 * (Global.ScreenWidth * HORIZONTAL_SCREEN_MOVE_PERCENT - player.Position.X - EvnoVo.Common.Global.TileSizeX);
+            float horzScreenMovePixel = -1 * (Global.ScreenWidth * HORIZONTAL_SCREEN_MOVE_PERCENT - player.Position.X - Global.TileSizeX);
             if (horzScreenMovePixel > maximums.X - Global.ScreenWidth)
             {
                 horzScreenMovePixel = maximums.X - Global.ScreenWidth;
@@ -73,16 +73,16 @@ namespace EvnoVo.Common
                 horzScreenMovePixel = minimums.X;
             }
 
-            if (player.Level.Width * EvnoVo.Common.Global.TileSizeX < EvnoVo.Common.Global.ScreenWidth)
+            if (player.Level.Width * Global.TileSizeX < Global.ScreenWidth)
             {
                 // Centres a narrow level with a negative offset. For example, a 320 px screen and
                 // a 200 px level give -60, using integer division.
-                horzScreenMovePixel = (Global.ScreenWidth - player.Level.Width * EvnoVo.Common.Global.TileSizeX) / -2;
+                horzScreenMovePixel = (Global.ScreenWidth - player.Level.Width * Global.TileSizeX) / -2;
             }
             #endregion
 
             #region Vertical Movement
-            float vertScreenMovePixel = -1 * (Global.ScreenHeight * VERTICAL_SCREEN_MOVE_PERCENT - player.Position.Y - EvnoVo.Common.Global.TileSizeY);
+            float vertScreenMovePixel = -1 * (Global.ScreenHeight * VERTICAL_SCREEN_MOVE_PERCENT - player.Position.Y - Global.TileSizeY);
             if (vertScreenMovePixel > maximums.Y - Global.ScreenHeight)
             {
                 vertScreenMovePixel = maximums.Y - Global.ScreenHeight;
@@ -92,9 +92,9 @@ namespace EvnoVo.Common
                 vertScreenMovePixel = minimums.Y;
             }
 
-            if (player.Level.Height * EvnoVo.Common.Global.TileSizeY < EvnoVo.Common.Global.ScreenHeight)
+            if (player.Level.Height * Global.TileSizeY < Global.ScreenHeight)
             {
-                vertScreenMovePixel = (Global.ScreenHeight - player.Level.Height * EvnoVo.Common.Global.TileSizeY) / -2;
+                vertScreenMovePixel = (Global.ScreenHeight - player.Level.Height * Global.TileSizeY) / -2;
             }
             #endregion
 
@@ -137,12 +137,12 @@ namespace EvnoVo.Common
         {
             #region Horizontal
             // Places the camera immediately for a new stage, with no easing, on Update's target.
-            offSet.X = -1 * (Global.ScreenWidth * Camera.HORIZONTAL_SCREEN_MOVE_PERCENT - player.Position.X - EvnoVo.Common.Global.TileSizeX);
+            offSet.X = -1 * (Global.ScreenWidth * HORIZONTAL_SCREEN_MOVE_PERCENT - player.Position.X - Global.TileSizeX);
             offSet.X = MathHelper.Max(offSet.X, minimums.X);
             offSet.X = MathHelper.Min(offSet.X, maximums.X - Global.ScreenWidth);
             #endregion
             #region Vert.
-            offSet.Y = -1 * (Global.ScreenHeight * Camera.VERTICAL_SCREEN_MOVE_PERCENT - player.Position.Y - EvnoVo.Common.Global.TileSizeY);
+            offSet.Y = -1 * (Global.ScreenHeight * VERTICAL_SCREEN_MOVE_PERCENT - player.Position.Y - Global.TileSizeY);
             offSet.Y = MathHelper.Max(offSet.Y, minimums.Y);
             offSet.Y = MathHelper.Min(offSet.Y, maximums.Y - Global.ScreenHeight);
             #endregion

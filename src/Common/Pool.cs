@@ -7,8 +7,8 @@ namespace EvnoVo.Common
     /// </summary>
     public class Pool<T> 
     {
-        System.Collections.Generic.List<Resettable> list;
-        public System.Collections.Generic.List<Resettable> List { get { return this.list; } }
+        List<Resettable> list;
+        public List<Resettable> List { get { return this.list; } }
         private int index;
                 
         public Pool(int maxSize)

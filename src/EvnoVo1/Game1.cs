@@ -51,7 +51,7 @@ namespace EvnoVo1
                 null);
         }
 
-        private void LoadConfigData(Microsoft.Xna.Framework.Content.ContentManager content)
+        private void LoadConfigData(ContentManager content)
         {
             DirectoryInfo dir = new DirectoryInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, content.RootDirectory, "Config"));
 

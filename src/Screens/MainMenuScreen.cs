@@ -1,4 +1,5 @@
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using EvnoVo.Common;
 using EvnoVo.GraphicsProcessing;
 
@@ -65,7 +66,7 @@ namespace EvnoVo.Screens
             ScreenManagerGroup.ScreenManager.audioManager.PlaySoundIfNotPlaying("turtle mazeLowFi", 1f, -0f, 0f);
 
             // The eye plays once and stays on its last frame instead of looping.
-            sprite = new AnimatedSprite(new Vector2(422, 111), Color.White, ScreenManager.SpriteSheet, 0f, Vector2.Zero, Vector2.One, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 1f, Animation.getAnimation("TitleEye"));
+            sprite = new AnimatedSprite(new Vector2(422, 111), Color.White, ScreenManager.SpriteSheet, 0f, Vector2.Zero, Vector2.One, SpriteEffects.None, 1f, Animation.getAnimation("TitleEye"));
             sprite.CurrentAnimation.HoldLastFrame = true;
             sprite.CurrentAnimation.Looped = false;
             // Delay in milliseconds between choosing PLAY GAME and loading the game.
@@ -73,10 +74,10 @@ namespace EvnoVo.Screens
 
             // The four blackout quadrants start outside the corners and slide inward once play
             // starts.
-            blackoutUL = new AnimatedSprite(new Vector2(-320, -180), Color.White, ScreenManager.SpriteSheet, 0f, Vector2.Zero, Vector2.One, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0f, Animation.getAnimation("TitleScreenBlackout"));
-            blackoutUR = new AnimatedSprite(new Vector2(960, -180), Color.White, ScreenManager.SpriteSheet, 0f, Vector2.Zero, Vector2.One, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0f, Animation.getAnimation("TitleScreenBlackout"));
-            blackoutLL = new AnimatedSprite(new Vector2(-320, 540), Color.White, ScreenManager.SpriteSheet, 0f, Vector2.Zero, Vector2.One, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0f, Animation.getAnimation("TitleScreenBlackout"));
-            blackoutLR = new AnimatedSprite(new Vector2(960, 540), Color.White, ScreenManager.SpriteSheet, 0f, Vector2.Zero, Vector2.One, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0f, Animation.getAnimation("TitleScreenBlackout"));
+            blackoutUL = new AnimatedSprite(new Vector2(-320, -180), Color.White, ScreenManager.SpriteSheet, 0f, Vector2.Zero, Vector2.One, SpriteEffects.None, 0f, Animation.getAnimation("TitleScreenBlackout"));
+            blackoutUR = new AnimatedSprite(new Vector2(960, -180), Color.White, ScreenManager.SpriteSheet, 0f, Vector2.Zero, Vector2.One, SpriteEffects.None, 0f, Animation.getAnimation("TitleScreenBlackout"));
+            blackoutLL = new AnimatedSprite(new Vector2(-320, 540), Color.White, ScreenManager.SpriteSheet, 0f, Vector2.Zero, Vector2.One, SpriteEffects.None, 0f, Animation.getAnimation("TitleScreenBlackout"));
+            blackoutLR = new AnimatedSprite(new Vector2(960, 540), Color.White, ScreenManager.SpriteSheet, 0f, Vector2.Zero, Vector2.One, SpriteEffects.None, 0f, Animation.getAnimation("TitleScreenBlackout"));
             
             ResetGraphicsTo1To1();
         }
@@ -158,16 +159,16 @@ namespace EvnoVo.Screens
 
             // XNA matrices apply left to right, so the offset is applied before the camera scale
             // and is scaled with it. The zero rotation and zero translation leave it unchanged.
-            Microsoft.Xna.Framework.Matrix mat = Microsoft.Xna.Framework.Matrix.Identity * Microsoft.Xna.Framework.Matrix.CreateTranslation(Global.OffsetX, Global.OffsetY, 0) * Microsoft.Xna.Framework.Matrix.CreateRotationZ(0) * Microsoft.Xna.Framework.Matrix.CreateTranslation(0, 0, 0) * Microsoft.Xna.Framework.Matrix.CreateScale(new Vector3(Global.CameraScale.X, Global.CameraScale.Y, 1));
+            Matrix mat = Matrix.Identity * Matrix.CreateTranslation(Global.OffsetX, Global.OffsetY, 0) * Matrix.CreateRotationZ(0) * Matrix.CreateTranslation(0, 0, 0) * Matrix.CreateScale(new Vector3(Global.CameraScale.X, Global.CameraScale.Y, 1));
 
             // With BackToFront, depth 1 is drawn behind depth 0, so the blackouts (0f) cover the
             // eye (1f). PointClamp keeps the sprite pixels sharp when scaled.
             spriteBatch.Begin(
-                Microsoft.Xna.Framework.Graphics.SpriteSortMode.BackToFront,
-                Microsoft.Xna.Framework.Graphics.BlendState.NonPremultiplied,
-                Microsoft.Xna.Framework.Graphics.SamplerState.PointClamp,
-                Microsoft.Xna.Framework.Graphics.DepthStencilState.Default,
-                Microsoft.Xna.Framework.Graphics.RasterizerState.CullNone, null, mat);
+                SpriteSortMode.BackToFront,
+                BlendState.NonPremultiplied,
+                SamplerState.PointClamp,
+                DepthStencilState.Default,
+                RasterizerState.CullNone, null, mat);
 
             blackoutUL.Draw(spriteBatch);
             blackoutUR.Draw(spriteBatch);

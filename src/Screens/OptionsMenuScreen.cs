@@ -38,7 +38,7 @@ namespace EvnoVo.Screens
         /// </summary>
         void SetMenuEntryText()
         {
-            fullscreenMenuEntry.Text = "FULLSCREEN: " + (Common.Global.fullScreen ? "ON" : "OFF");
+            fullscreenMenuEntry.Text = "FULLSCREEN: " + (Global.fullScreen ? "ON" : "OFF");
         }
 
         /// <summary>
