@@ -370,9 +370,9 @@ namespace EvnoVo.Collision
                 return;
             }
 
-            foreach (KeyValuePair<string, TimerCustom> typeTimerPairing in this.timers)
+            foreach (KeyValuePair<string, TimerCustom> nameTimerPair in this.timers)
             {
-                typeTimerPairing.Value.Reset();
+                nameTimerPair.Value.Reset();
             }
         }
 

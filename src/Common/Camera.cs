@@ -14,8 +14,8 @@ namespace EvnoVo.Common
         private const float HORIZONTAL_SCREEN_MOVE_PERCENT = 0.5f;
         private const float VERTICAL_SCREEN_MOVE_PERCENT = 0.3f;
         private const float CAMERA_INTERPOLATE_PERCENT = 0.2f;
-        private const int RESET_SCREENS_HORZ_HEIGHT = 5;
-        private const int RESET_SCREENS_VERT_HEIGHT = 5;
+        private const int RESET_SCREENS_WIDE = 5;
+        private const int RESET_SCREENS_HIGH = 5;
 
         Vector2 minimums;
         Vector2 maximums;
@@ -118,8 +118,8 @@ namespace EvnoVo.Common
             resetViewPort = new Rectangle(
                 Math.Abs((int)offSet.X) - Global.ScreenWidth * 2,
                 Math.Abs((int)offSet.Y) - Global.ScreenHeight * 2,
-                Global.ScreenWidth * RESET_SCREENS_HORZ_HEIGHT,
-                Global.ScreenHeight * RESET_SCREENS_VERT_HEIGHT);
+                Global.ScreenWidth * RESET_SCREENS_WIDE,
+                Global.ScreenHeight * RESET_SCREENS_HIGH);
         }
 
         /// <summary>
@@ -159,8 +159,8 @@ namespace EvnoVo.Common
             resetViewPort = new Rectangle(
                 Math.Abs((int)offSet.X) - Global.ScreenWidth * 2,
                 Math.Abs((int)offSet.Y) - Global.ScreenHeight * 2,
-                Global.ScreenWidth * RESET_SCREENS_HORZ_HEIGHT,
-                Global.ScreenHeight * RESET_SCREENS_VERT_HEIGHT);
+                Global.ScreenWidth * RESET_SCREENS_WIDE,
+                Global.ScreenHeight * RESET_SCREENS_HIGH);
         }
     }
 }

@@ -56,8 +56,8 @@ namespace EvnoVo.Common
         /// </summary>
         public static List<string> fitTextToTextbox(SpriteFont gameFont, Rectangle dialogueBox, Vector2 dialogueOffset, Vector2 scale, string text)
         {
-            string testSentence = parseText(gameFont, dialogueBox, dialogueOffset, scale, text);
-            return convertParsedText(gameFont, dialogueBox, dialogueOffset, scale, testSentence);
+            string wrappedText = parseText(gameFont, dialogueBox, dialogueOffset, scale, text);
+            return convertParsedText(gameFont, dialogueBox, dialogueOffset, scale, wrappedText);
         }
 
         private static string parseText(SpriteFont gameFont, Rectangle dialogueBox, Vector2 dialogueOffset, Vector2 scale, string text)
@@ -87,7 +87,7 @@ namespace EvnoVo.Common
 
         private static List<string> convertParsedText(SpriteFont gameFont, Rectangle dialogueBox, Vector2 dialogueOffset, Vector2 scale, string text)
         {
-            List<string> hope = new List<string>();
+            List<string> pages = new List<string>();
             string[] parsedText = text.Split('\n');
             string captured = string.Empty;
 
@@ -101,15 +101,15 @@ namespace EvnoVo.Common
                 }
                 else
                 {
-                    hope.Add(captured);
+                    pages.Add(captured);
                     captured = string.Empty;
                     captured = captured + paragraph + "\n\n";
                 }
             }
 
-            hope.Add(captured);
+            pages.Add(captured);
 
-            return hope;
+            return pages;
         }
     }
 }

@@ -73,12 +73,12 @@ namespace EvnoVo1
 
                     // An absent or empty element makes SelectSingleNode or its text() return null,
                     // so .Value throws. Entries are split on commas and are not trimmed.
-                    string stringsToSplit = doc.SelectSingleNode("Data/GlobalSettings/PassableTiles/text()").Value;
-                    string[] splitStrings = stringsToSplit.Split(',');
+                    string passableTilesText = doc.SelectSingleNode("Data/GlobalSettings/PassableTiles/text()").Value;
+                    string[] splitStrings = passableTilesText.Split(',');
                     Global.PassableTiles = new List<string>(splitStrings);
 
-                    string stringsToSplit2 = doc.SelectSingleNode("Data/GlobalSettings/CameraScale/text()").Value;
-                    string[] splitVectors = stringsToSplit2.Split(',');
+                    string cameraScaleText = doc.SelectSingleNode("Data/GlobalSettings/CameraScale/text()").Value;
+                    string[] splitVectors = cameraScaleText.Split(',');
                     // At least three comma-separated parts are required and extra parts are
                     // ignored. For example, "2,2,1" gives Vector3(2, 2, 1). float.Parse follows
                     // the current culture.
@@ -94,9 +94,9 @@ namespace EvnoVo1
 
                     XmlElement root = doc.DocumentElement;
 
-                    XmlNodeList NonTileFrames = root.SelectNodes("/Data/NonTileFrames/Frame");
+                    XmlNodeList nonTileFrames = root.SelectNodes("/Data/NonTileFrames/Frame");
                     
-                    foreach(XmlNode node in NonTileFrames)
+                    foreach(XmlNode node in nonTileFrames)
                     {
                         string id = node.Attributes["id"].Value;
                         int milliseconds = Int32.Parse(node.Attributes["milliseconds"].Value);

@@ -17,7 +17,7 @@ namespace EvnoVo.Gameplay {
 		int index;
 
 		List<Vector2> waypoints;
-		List<Vector2> wayPointScales;
+		List<Vector2> waypointScales;
 
 		public bool Looped {
 			get { return looped; }
@@ -40,8 +40,8 @@ namespace EvnoVo.Gameplay {
 		}
 
 		public List<Vector2> WaypointScales {
-			get { return wayPointScales; }
-			set { wayPointScales = value; }
+			get { return waypointScales; }
+			set { waypointScales = value; }
 		}
 
 		/// <summary>

@@ -27,7 +27,7 @@ namespace EvnoVo.Screens
         /// Kept so the player index from the PLAY GAME selection can reach the loading call after
         /// the delay.
         /// </summary>
-        PlayerIndexEventArgs e;
+        PlayerIndexEventArgs playGameEventArgs;
 
         public MainMenuScreen()
             : base("")
@@ -101,7 +101,7 @@ namespace EvnoVo.Screens
         {
             // Loading is deferred to Update so the eye and blackout animation can play first.
             startGame = true;
-            this.e = e;
+            playGameEventArgs = e;
         }
 
         private void creditsMenuEntry_Selected(object sender, PlayerIndexEventArgs e)
@@ -135,7 +135,7 @@ namespace EvnoVo.Screens
                 if (eyeTimer.Done)
                 {
                     ScreenManagerGroup.ScreenManager.audioManager.StopAllSounds();
-                    LoadingScreen.Load(ScreenManager, true, e.PlayerIndex, new GameplayScreen());
+                    LoadingScreen.Load(ScreenManager, true, playGameEventArgs.PlayerIndex, new GameplayScreen());
                 }
 
                 sprite.Update(gameTime);
