@@ -412,11 +412,9 @@ namespace EvnoVo.Collision
         {
             if (spriteEffects == SpriteEffects.None)
             {
-                int X = (int)Math.Round(this.Position.X) + (int)this.hitboxOffset.X;
-                int Y = (int)Math.Round(this.Position.Y) + (int)this.hitboxOffset.Y;
                 return new Rectangle(
-                    X,
-                    Y,
+                    (int)Math.Round(this.Position.X) + (int)this.hitboxOffset.X,
+                    (int)Math.Round(this.Position.Y) + (int)this.hitboxOffset.Y,
                     this.hitbox.Width,
                     this.hitbox.Height);
             }
@@ -492,7 +490,6 @@ namespace EvnoVo.Collision
                 else
                 {
                     lerpingPosition = Vector2.Lerp(lerpingPosition, prePathPosition + path.Waypoints[path.Index], path.Speed);
-                    position = lerpingPosition;
                     position = new Vector2((float)Math.Round(lerpingPosition.X), (float)Math.Round(lerpingPosition.Y));
                 }
 

@@ -57,8 +57,6 @@ namespace EvnoVo.Common
 
         public void Update(Player player)
         {
-            Vector2 oldOffset = new Vector2(offSet.X, offSet.Y);
-
             #region Horizontal Movement
 
             // The target keeps the player at half the screen width horizontally (30% of the height
@@ -101,7 +99,7 @@ namespace EvnoVo.Common
             // Each frame eases 20% toward the target; the distance left is cut to whole pixels, so
             // the camera reaches the target.
             Vector2 target = new Vector2(horzScreenMovePixel, vertScreenMovePixel);
-            offSet = Vector2.SmoothStep(oldOffset, target, CAMERA_INTERPOLATE_PERCENT);
+            offSet = Vector2.SmoothStep(offSet, target, CAMERA_INTERPOLATE_PERCENT);
             offSet = target - new Vector2((int)(target.X - offSet.X), (int)(target.Y - offSet.Y));
 
             // The viewport is clamped to be non-negative even when a centred offset is negative.

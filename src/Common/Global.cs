@@ -102,8 +102,7 @@ namespace EvnoVo.Common
                 else
                 {
                     pages.Add(captured);
-                    captured = string.Empty;
-                    captured = captured + paragraph + "\n\n";
+                    captured = paragraph + "\n\n";
                 }
             }
 

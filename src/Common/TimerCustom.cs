@@ -40,9 +40,7 @@ namespace EvnoVo.Common
         {
             // Fraction done, which can exceed 1; for example, 120 of 96 gives 1.25. A limit of 0
             // gives infinity or NaN.
-            float seconds = (float)currentMilliseconds / maxMilliseconds;
-
-            return seconds;
+            return (float)currentMilliseconds / maxMilliseconds;
         }
 
         public bool Done { get { return this.done; } set { this.done = value; } }

@@ -63,7 +63,7 @@ namespace EvnoVo.Screens
         public override void LoadContent()
         {
             base.LoadContent();
-            ScreenManagerGroup.ScreenManager.audioManager.PlaySoundIfNotPlaying("turtle mazeLowFi", 1f, -0f, 0f);
+            ScreenManagerGroup.ScreenManager.audioManager.PlaySoundIfNotPlaying("turtle mazeLowFi", 1f, 0f, 0f);
 
             // The eye plays once and stays on its last frame instead of looping.
             sprite = new AnimatedSprite(new Vector2(422, 111), Color.White, ScreenManager.SpriteSheet, 0f, Vector2.Zero, Vector2.One, SpriteEffects.None, 1f, Animation.getAnimation("TitleEye"));
