@@ -166,8 +166,7 @@ namespace EvnoVo.Tests
                 camera.Update(player);
             }
             // A 240x120 level in a 640x360 area is centred.
-            Assert.InRange(camera.offSet.X, -200, -190);
-            Assert.InRange(camera.offSet.Y, -120, -110);
+            Assert.Equal(new Vector2(-200, -120), camera.offSet);
             Assert.Equal(new Rectangle(0, 0, 640, 360), Camera.viewPort);
 
             Level wide = LevelOf("P" + string.Join("", Enumerable.Repeat(",.", 99)) + "\n" + string.Join("\n", Enumerable.Repeat(".", 29)), new PoolManager(null), player);
@@ -181,8 +180,7 @@ namespace EvnoVo.Tests
             {
                 camera.Update(player);
             }
-            Assert.InRange(camera.offSet.X, 2400 - 640 - 10, 2400 - 640);
-            Assert.InRange(camera.offSet.Y, 720 - 360 - 10, 720 - 360);
+            Assert.Equal(new Vector2(2400 - 640, 720 - 360), camera.offSet);
         }
 
         [Fact]
